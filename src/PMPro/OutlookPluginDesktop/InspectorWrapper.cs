@@ -1,0 +1,62 @@
+using System;
+using Message = Microsoft.Office.Interop.Outlook.MailItem;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using PMPro.OutlookPluginDesktop.Forms;
+using Microsoft.Office.Tools;
+using PMPro.OutlookPluginDesktop.UserControls;
+using PMPro.OutlookPluginDesktop.Classes;
+
+namespace PMPro.OutlookPluginDesktop
+{
+    /// <summary>
+    /// Owns the search task pane for one window and keeps the ribbon toggle and groups in step with
+    /// it.
+    /// </summary>
+    public class InspectorWrapper
+    {
+        private Outlook.Inspector inspector;
+        private CustomTaskPane taskPane;
+
+        private void CurrentExplorer_FolderSwitch()
+        {
+            var explorer = Globals.ThisAddIn.Application.ActiveExplorer();
+            var folder = explorer.CurrentFolder;
+            var type = folder.DefaultItemType;
+            // Ribbon groups show only in mail folders. Elsewhere they hide and the pane closes
+            // with them.
+            if (type == Outlook.OlItemType.olMailItem)
+            {
+                foreach (var tab in Globals.Ribbons[this.inspector].OutlookRibbon.Tabs)
+                {
+                    foreach (var group in tab.Groups)
+                    {
+                        group.Visible = true;
+                    }
+                }
+            }
+            else
+            {
+                foreach (var tab in Globals.Ribbons[this.inspector].OutlookRibbon.Tabs)
+                {
+                    foreach (var group in tab.Groups)
+                    {
+                        group.Visible = false;
+                    }
+                }
+                this.taskPane.Visible = false;
+            }
+        }
+
+        private void TaskPane_VisibleChanged(System.Object sender, EventArgs e)
+        {
+            // Mirrors pane visibility onto the toggle, so hiding the pane by other means unchecks
+            // the button.
+            Globals.Ribbons[this.inspector].OutlookRibbon.btnTaskPane.Checked = this.taskPane.Visible;
+        }
+
+        public CustomTaskPane CustomTaskPane
+        {
+            get { return this.taskPane; }
+        }
+    }
+}
