@@ -17,6 +17,18 @@ namespace PMPro.OutlookPluginDesktop
         private Outlook.Inspector inspector;
         private CustomTaskPane taskPane;
 
+        /// <summary>
+        /// Creates the hidden search pane and hooks the explorer's folder switches and the pane's
+        /// visibility.
+        /// </summary>
+        public InspectorWrapper()
+        {
+            this.taskPane = Globals.ThisAddIn.CustomTaskPanes.Add(new OutlookTaskPane(), "PM Pro");
+            this.taskPane.Visible = false;
+            this.taskPane.VisibleChanged += TaskPane_VisibleChanged;
+            Globals.ThisAddIn.Application.ActiveExplorer().FolderSwitch += CurrentExplorer_FolderSwitch;
+        }
+
         private void CurrentExplorer_FolderSwitch()
         {
             var explorer = Globals.ThisAddIn.Application.ActiveExplorer();

@@ -103,5 +103,8 @@ namespace PMPro.OutlookPluginDesktop
 
         internal Microsoft.Office.Tools.Ribbon.RibbonTab tab1;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup group1;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnLogin;
+        internal Microsoft.Office.Tools.Ribbon.RibbonToggleButton btnTaskPane;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton btnSettings;
     }
 }

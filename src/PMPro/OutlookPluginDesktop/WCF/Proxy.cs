@@ -29,6 +29,9 @@ namespace PMPro.OutlookPluginDesktop.WCF
             EndpointAddress remoteAddress = BuildEndpoint(Proxy<TContract>.Url);
 
             _channelFactory = new ChannelFactory<TContract>(binding, remoteAddress);
+            // Windows sends the signed-in user for Negotiate by itself; Mono's HTTP channel refuses
+            // Negotiate unless a user name is given, so the same user is named here.
+            _channelFactory.Credentials.UserName.UserName = Environment.UserName;
 
             // Only IOutlookBL contracts get the headers. The token is read once here, so a proxy
             // built before login sends an empty one.
