@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,8 @@ using System.Windows.Forms;
 using Microsoft.Office.Tools.Ribbon;
 using PMPro.OutlookPluginDesktop;
 using PMPro.OutlookPluginDesktop.UserControls;
+using PMPro.OutlookPluginDesktop.WCF;
+using RalsaVik.DataObjects.Outlook.Interfaces.ServiceContracts;
 using RalsaVik.ObjectOutlook;
 using Xunit;
 
@@ -144,6 +147,30 @@ namespace PMPro.Tests
                 grid.Sort(grid.Columns["FileNumber"], ListSortDirection.Ascending);
             });
             Assert.Equal(new[] { "F090", "F100" }, host.Files());
+        }
+
+        [Fact]
+        public void Search_WithNoServiceListening_ShowsAndLogsTheError_AndTheAddInGoesOn()
+        {
+            host.SignIn();
+            host.OpenPane();
+            var log = Path.Combine("C:\\Temp\\PMProOutlookAddInLogs", DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + ".log");
+            long logged = File.Exists(log) ? new FileInfo(log).Length : 0;
+            Proxy<IOutlookBL>.Url = "http://localhost:8749/PMPro";
+            try
+            {
+                host.Search("smith");
+            }
+            finally
+            {
+                Proxy<IOutlookBL>.Url = Host.ServiceBase;
+            }
+
+            var box = Assert.Single(host.Boxes);
+            string prefix = "Error: Error encountered." + Environment.NewLine + "Error: ";
+            Assert.StartsWith(prefix, box);
+            Assert.Contains("  Message: " + box.Substring(prefix.Length) + Environment.NewLine, File.ReadAllText(log).Substring((int)logged));
+            Assert.Equal(new[] { "F100" }, host.Search("smith"));
         }
 
         [Fact]
