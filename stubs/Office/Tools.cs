@@ -204,6 +204,8 @@ namespace Microsoft.Office.Tools.Ribbon
         }
 
         public RibbonFactory Factory { get; private set; }
+        /// <summary>The Explorer or Inspector window the ribbon shows in, set before Load.</summary>
+        public object Context { get; internal set; }
         public string RibbonType { get; set; }
         public IList<RibbonTab> Tabs { get; private set; }
         public event RibbonUIEventHandler Load;
@@ -217,13 +219,21 @@ namespace Microsoft.Office.Tools.Ribbon
     public class RibbonCollectionBase
     {
         private readonly RibbonFactory factory;
+        private bool ofOneWindow;
+        private object window;
 
         protected RibbonCollectionBase(RibbonFactory factory) { this.factory = factory; }
 
-        /// <summary>The host has a single explorer window, so every window's ribbons are all of them.</summary>
-        protected T GetRibbonContextCollection<T>(object context) where T : RibbonCollectionBase { return (T)this; }
+        /// <summary>The ribbons shown in one window: those whose Context it is, so none for another window.</summary>
+        protected T GetRibbonContextCollection<T>(object context) where T : RibbonCollectionBase
+        {
+            var collection = (T)Activator.CreateInstance(typeof(T), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { factory }, null);
+            collection.ofOneWindow = true;
+            collection.window = context;
+            return collection;
+        }
 
-        protected T GetRibbon<T>() where T : RibbonBase { return factory.Ribbons.OfType<T>().FirstOrDefault(); }
+        protected T GetRibbon<T>() where T : RibbonBase { return factory.Ribbons.OfType<T>().FirstOrDefault(r => !ofOneWindow || r.Context == window); }
     }
 }
 
@@ -231,7 +241,7 @@ namespace Microsoft.VisualStudio.Tools.Applications.Runtime
 {
     /// <summary>
     /// Loads an add-in as the VSTO runtime does: finds its startup class, constructs it, runs
-    /// Initialize and Startup, creates its ribbons and raises their Load.
+    /// Initialize and Startup, creates its ribbons, sets their window and raises their Load.
     /// </summary>
     public class AddInRuntime
     {
@@ -260,6 +270,8 @@ namespace Microsoft.VisualStudio.Tools.Applications.Runtime
             }
             foreach (var ribbon in factory.GetRibbonFactory().Ribbons)
             {
+                // The host has one window, the explorer, where explorer ribbons show.
+                ribbon.Context = application.ActiveExplorer();
                 ribbon.RaiseLoad();
             }
             return new AddInRuntime(addIn, factory);

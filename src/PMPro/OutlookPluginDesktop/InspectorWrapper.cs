@@ -38,7 +38,7 @@ namespace PMPro.OutlookPluginDesktop
             // with them.
             if (type == Outlook.OlItemType.olMailItem)
             {
-                foreach (var tab in Globals.Ribbons[this.inspector].OutlookRibbon.Tabs)
+                foreach (var tab in Globals.Ribbons[explorer].OutlookRibbon.Tabs)
                 {
                     foreach (var group in tab.Groups)
                     {
@@ -48,7 +48,7 @@ namespace PMPro.OutlookPluginDesktop
             }
             else
             {
-                foreach (var tab in Globals.Ribbons[this.inspector].OutlookRibbon.Tabs)
+                foreach (var tab in Globals.Ribbons[explorer].OutlookRibbon.Tabs)
                 {
                     foreach (var group in tab.Groups)
                     {
@@ -63,7 +63,7 @@ namespace PMPro.OutlookPluginDesktop
         {
             // Mirrors pane visibility onto the toggle, so hiding the pane by other means unchecks
             // the button.
-            Globals.Ribbons[this.inspector].OutlookRibbon.btnTaskPane.Checked = this.taskPane.Visible;
+            Globals.Ribbons[Globals.ThisAddIn.Application.ActiveExplorer()].OutlookRibbon.btnTaskPane.Checked = this.taskPane.Visible;
         }
 
         public CustomTaskPane CustomTaskPane

@@ -416,7 +416,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
         {
             if (box != null)
             {
-                // These brushes and the pen are created on every paint and never disposed.
+                // These brushes and the pen are created on every paint and disposed at its end.
                 Brush textBrush = new SolidBrush(textColor);
                 Brush borderBrush = new SolidBrush(borderColor);
                 Pen borderPen = new Pen(borderBrush);
@@ -441,6 +441,9 @@ namespace PMPro.OutlookPluginDesktop.UserControls
                 // padding and the other resumes past the measured text width, leaving a gap for
                 // the caption.
                 g.DrawLine(borderPen, new Point(rect.X + box.Padding.Left + (int)(strSize.Width), rect.Y), new Point(rect.X + rect.Width, rect.Y));
+                borderPen.Dispose();
+                borderBrush.Dispose();
+                textBrush.Dispose();
             }
         }
     }

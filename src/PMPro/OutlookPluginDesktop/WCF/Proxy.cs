@@ -10,8 +10,8 @@ using System.ServiceModel.Description;
 namespace PMPro.OutlookPluginDesktop.WCF
 {
     /// <summary>
-    /// Wraps one WCF channel for a contract. Dispose each instance so its channel is closed or
-    /// aborted.
+    /// Wraps one WCF channel for a contract. Dispose each instance so its channel and factory are
+    /// closed or aborted.
     /// </summary>
     public class Proxy<TContract> : IDisposable where TContract : class
     {
@@ -19,7 +19,7 @@ namespace PMPro.OutlookPluginDesktop.WCF
         TContract _channel;
         /// <summary>
         /// Static inside a generic type, so each TContract has its own Url. It must be an absolute
-        /// base address set before construction, or new Uri throws.
+        /// base address set before construction, or construction throws.
         /// </summary>
         public static string Url { get; set; }
 
@@ -65,7 +65,10 @@ namespace PMPro.OutlookPluginDesktop.WCF
             var encoding = new BinaryMessageEncodingBindingElement();
             encoding.ReaderQuotas = readerQuotas;
 
-            HttpTransportBindingElement transport = new HttpTransportBindingElement();
+            // An https address gets an encrypting transport, so credentials and documents cross the
+            // network only encrypted; plain http stays for a service that offers nothing else.
+            HttpTransportBindingElement transport = Proxy<TContract>.Url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
+                ? new HttpsTransportBindingElement() : new HttpTransportBindingElement();
             transport.AuthenticationScheme = System.Net.AuthenticationSchemes.Negotiate;
             transport.MaxBufferPoolSize = 2147483647;
             transport.MaxBufferSize = Int32.MaxValue;
@@ -132,6 +135,16 @@ namespace PMPro.OutlookPluginDesktop.WCF
                         chanel.Close();
                     }
                 }
+                _channelFactory.Close();
+            }
+            catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException)
+            {
+                // A close that fails or times out would leave the connection held, so it is aborted.
+                if (_channel != null)
+                {
+                    ((IClientChannel)_channel).Abort();
+                }
+                _channelFactory.Abort();
             }
             finally
             {
