@@ -70,9 +70,9 @@ namespace PMPro.OutlookPluginDesktop.WCF
             HttpTransportBindingElement transport = Proxy<TContract>.Url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)
                 ? new HttpsTransportBindingElement() : new HttpTransportBindingElement();
             transport.AuthenticationScheme = System.Net.AuthenticationSchemes.Negotiate;
-            transport.MaxBufferPoolSize = 2147483647;
+            transport.MaxBufferPoolSize = Int32.MaxValue;
             transport.MaxBufferSize = Int32.MaxValue;
-            transport.MaxReceivedMessageSize = 2147483647;
+            transport.MaxReceivedMessageSize = Int32.MaxValue;
 
             // Order matters: the encoder must come before the transport, which has to be the last
             // element.
@@ -90,8 +90,7 @@ namespace PMPro.OutlookPluginDesktop.WCF
 			string path = url + "/" + service + ".svc";
 
 			var uri = new Uri(path);
-			EndpointAddress endpointAddress = new EndpointAddress(uri);
-            return endpointAddress;
+            return new EndpointAddress(uri);
         }
 
 
@@ -124,15 +123,15 @@ namespace PMPro.OutlookPluginDesktop.WCF
             {
                 if (_channel != null)
                 {
-                    IClientChannel chanel = _channel as IClientChannel;
+                    IClientChannel channel = _channel as IClientChannel;
                     // A faulted channel cannot be closed cleanly, so it is aborted instead.
-                    if (chanel.State == CommunicationState.Faulted)
+                    if (channel.State == CommunicationState.Faulted)
 					{
-						chanel.Abort();
+						channel.Abort();
                     }
                     else
                     {
-                        chanel.Close();
+                        channel.Close();
                     }
                 }
                 _channelFactory.Close();
