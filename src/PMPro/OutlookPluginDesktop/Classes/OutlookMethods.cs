@@ -298,17 +298,15 @@ namespace PMPro.OutlookPluginDesktop.Classes
                 if (subject.Contains(startTag) && subject.Contains(endTag))
                 {
                     int indexStart = subject.IndexOf(startTag) + 2;
-                    // This value is a length, not an index; it goes negative when the first "#-"
-                    // ends before the number would start.
-                    int indexEnd = subject.IndexOf(endTag) - indexStart;
+                    // Negative when the first "#-" ends before the number would start.
+                    int fileNumberLength = subject.IndexOf(endTag) - indexStart;
 
-                    if (indexEnd < 0)
+                    if (fileNumberLength < 0)
                     {
                         return string.Empty;
                     }
 
-                    string str = subject.Substring(indexStart, indexEnd);
-                    return str;
+                    return subject.Substring(indexStart, fileNumberLength);
                 }
                 else
                 {
@@ -387,43 +385,43 @@ namespace PMPro.OutlookPluginDesktop.Classes
         }
 
         /// <summary>
-        /// Writes to newItem and reads from conversationItem; nothing happens when the source has
-        /// no property or an empty one.
+        /// Writes to targetItem and reads from sourceItem; nothing happens when the source has no
+        /// property or an empty one.
         /// </summary>
-        private static void CopyFileNumberUserPropertyToDifferentItem(MailItem newItem, MailItem conversationItem, DataTable linkedEmails, string fileDisplay, int fileID)
+        private static void CopyFileNumberUserPropertyToDifferentItem(MailItem targetItem, MailItem sourceItem, DataTable linkedEmails, string fileDisplay, int fileID)
         {
-            UserProperty originalItemsPropertiesFromItem = null;
+            UserProperty sourceProperty = null;
             try
             {
-                originalItemsPropertiesFromItem = conversationItem.UserProperties["PMProFileNumber"];
+                sourceProperty = sourceItem.UserProperties["PMProFileNumber"];
             }
             catch
             { }
-            if (originalItemsPropertiesFromItem != null && originalItemsPropertiesFromItem.Value != "")
+            if (sourceProperty != null && sourceProperty.Value != "")
             {
                 UserProperty userProperty = null;
                 try
                 {
-                    userProperty = newItem.UserProperties["PMProFileNumber"];
+                    userProperty = targetItem.UserProperties["PMProFileNumber"];
                 }
                 catch
                 { }
                 if (userProperty == null)
                 {
-                    userProperty = newItem.UserProperties.Add("PMProFileNumber", OlUserPropertyType.olText);
+                    userProperty = targetItem.UserProperties.Add("PMProFileNumber", OlUserPropertyType.olText);
                 }
                 // An empty display, or one starting with "[]", carries no file number, so the
                 // source's value is reused.
                 if (fileDisplay == "" || fileDisplay.StartsWith("[]"))
                 {
-                    userProperty.Value = originalItemsPropertiesFromItem.Value;
+                    userProperty.Value = sourceProperty.Value;
                 }
                 else
                 {
                     userProperty.Value = fileDisplay;
                 }
 
-                newItem.Save();
+                targetItem.Save();
 
                 // With no fileID given, the file comes from the source's link key; if no row
                 // matches it stays 0 and nothing is uploaded.
@@ -433,7 +431,7 @@ namespace PMPro.OutlookPluginDesktop.Classes
                     {
                         foreach (DataRow row in linkedEmails.Rows)
                         {
-                            string subjectAgainstOutlookId = conversationItem.Subject + conversationItem.EntryID;
+                            string subjectAgainstOutlookId = sourceItem.Subject + sourceItem.EntryID;
                             string linkedEmailsOutlookID = row["EL_OutlookId"] as string;
                             if (string.Compare(subjectAgainstOutlookId, linkedEmailsOutlookID, true) == 0)
                             {
@@ -451,9 +449,9 @@ namespace PMPro.OutlookPluginDesktop.Classes
                     {
                         RecordId = fileID
                     };
-                    // Every copy with a known file uploads newItem, so a thread of n mails can
+                    // Every copy with a known file uploads targetItem, so a thread of n mails can
                     // cause up to n-1 uploads.
-                    LinkOutlookEmailToFile(file, newItem);
+                    LinkOutlookEmailToFile(file, targetItem);
                 }
             }
         }
