@@ -1,5 +1,4 @@
 using System;
-using Message = Microsoft.Office.Interop.Outlook.MailItem;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using PMPro.OutlookPluginDesktop.Forms;
 using Microsoft.Office.Tools;

@@ -235,7 +235,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
 
                         //Display a prompt to also update all other emails in the conversation
                         //Get the selected file and selected email
-                        RalsaVik.ObjectOutlook.OutlookFile file = (RalsaVik.ObjectOutlook.OutlookFile)grdFiles.CurrentRow.DataBoundItem;
+                        OutlookFile file = (OutlookFile)grdFiles.CurrentRow.DataBoundItem;
                         string subject = "\"" + _selectedEmail.Subject + "\"";
                         string fileNumber = "\"" + file.FileNumber + "\"";
 
@@ -270,7 +270,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
             }
             finally
             {
-                Cursor.Current = System.Windows.Forms.Cursors.Default;
+                Cursor.Current = Cursors.Default;
             }
         }
 
@@ -292,7 +292,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
                         int emailCount = explorer.Selection.Count;
                         
                         //Get the selected file and selected email
-                        System.Drawing.Point clientPoint = grdFiles.PointToClient(new Point(e.X, e.Y));                                                                        
+                        Point clientPoint = grdFiles.PointToClient(new Point(e.X, e.Y));                                                                        
                         var hitTestInfo = grdFiles.HitTest(clientPoint.X, clientPoint.Y);
                         // A drop outside any data row gives -1 here, so the Rows lookup below
                         // throws and the error handler reports it.
@@ -302,7 +302,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
                         // LinkEmailToFile reads to choose the file.
                         grdFiles.CurrentCell = grdFiles.Rows[rowIndex].Cells[0];
                         
-                        string fileNumber = "\"" + ((RalsaVik.ObjectOutlook.OutlookFile)grdFiles.CurrentRow.DataBoundItem).FileNumber + "\"";
+                        string fileNumber = "\"" + ((OutlookFile)grdFiles.CurrentRow.DataBoundItem).FileNumber + "\"";
 
                         //Confirm before proceeding
                         string message = string.Format("You have selected to to link {0} email(s) to file {1}?", emailCount, fileNumber) + Environment.NewLine +                                     
@@ -351,7 +351,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
             }
             finally
             {
-                Cursor.Current = System.Windows.Forms.Cursors.Default;
+                Cursor.Current = Cursors.Default;
             }            
         }
 
@@ -412,7 +412,7 @@ namespace PMPro.OutlookPluginDesktop.UserControls
             DrawGroupBox(box, e.Graphics, Color.Black, Color.Black);
         }
 
-        private void DrawGroupBox(System.Windows.Forms.GroupBox box, Graphics g, Color textColor, Color borderColor)
+        private void DrawGroupBox(GroupBox box, Graphics g, Color textColor, Color borderColor)
         {
             if (box != null)
             {
