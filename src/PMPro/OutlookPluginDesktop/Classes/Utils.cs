@@ -37,25 +37,24 @@ namespace PMPro.OutlookPluginDesktop.Classes
             return item;
         }
 
-        public static void SaveRegistryKey(string KeyName, string keyValue)
+        public static void SaveRegistryKey(string keyName, string keyValue)
         {
             // CreateSubKey opens HKCU\PMProKeys or creates it if absent, so reads and writes never
             // meet a missing key.
             using (var softwareKey = Registry.CurrentUser.CreateSubKey("PMProKeys"))
             {
-                softwareKey.SetValue(KeyName, keyValue);
+                softwareKey.SetValue(keyName, keyValue);
                 softwareKey.Close();
             }
         }
 
-        public static string GetRegistryKey(string KeyName, string DefaultValue)
+        public static string GetRegistryKey(string keyName, string defaultValue)
         {
             using (var softwareKey = Registry.CurrentUser.CreateSubKey("PMProKeys"))
             {
-                // Returns DefaultValue when the name is absent; if that default is null, ToString
+                // Returns defaultValue when the name is absent; if that default is null, ToString
                 // throws.
-                var registryValue = softwareKey.GetValue(KeyName, DefaultValue).ToString();
-                return registryValue;
+                return softwareKey.GetValue(keyName, defaultValue).ToString();
             }
         }
     }
