@@ -17,7 +17,7 @@ using Xunit;
 
 namespace PMPro.Tests
 {
-    /// <summary>The jobs of the add-in, each done as a user does it in the stand-in Outlook.</summary>
+    /// <summary>What a user does with the add-in, each done in the stand-in Outlook as a user would.</summary>
     public class AddInTests
     {
         private readonly Host host = Host.Instance;
